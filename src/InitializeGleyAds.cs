@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+public class InitializeGleyAds : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+}

@@ -77,7 +77,7 @@ public class LevelManager : MonoBehaviour
         if(currentLevel.stars < stars) currentLevel.stars = stars;
         currentLevel.Save();
 
-        lastLevelID = currentLevel.levelID + 1;
+        lastLevelID = Mathf.Min(currentLevel.levelID + 1, levelDataList.Count);
         PlayerPrefs.SetInt("lastLevel", lastLevelID);
 
         levelDataList[lastLevelID-1].isUnlocked = true;

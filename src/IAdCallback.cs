@@ -1,0 +1,5 @@
+public interface IAdCallback
+{
+    void OnAdFailed(string position, string text);
+    void OnAdSuccess(string position, string text);
+}

@@ -18,7 +18,11 @@ public static class Program
     {
         Start();
         string line;
-        while (!Host.Quitting && (line = Console.ReadLine()) != null) Run(line);
+        while (!Host.Quitting && (line = Console.ReadLine()) != null)
+        {
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("cannot do \"" + line + "\" here: " + e.Message); }
+        }
         if (!Host.Quitting) Application.Quit();
         Console.WriteLine("== quit");
     }

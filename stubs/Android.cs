@@ -19,7 +19,6 @@ namespace UnityEngine
         AndroidJavaObject(object target) { this.target = target; type = target.GetType(); }
 
         public void Call(string methodName, params object[] args) => Run(methodName, args);
-        public T Call<T>(string methodName, params object[] args) => Wrap<T>(Run(methodName, args));
         public void CallStatic(string methodName, params object[] args) => Run(methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => Wrap<T>(Run(methodName, args));
         public T GetStatic<T>(string fieldName) => Wrap<T>(type.GetField(fieldName).GetValue(null));

@@ -55,8 +55,7 @@ public class CandySetManager : MonoBehaviour
             CandySetDATA data = lockedSets[index];
             data.IsUnlocked = true;
             lockedSets.Remove(data);
+            GameTools.AndroidToastAgain("随机解锁一个物品！");
         }
-            
-        GameTools.AndroidToastAgain("随机解锁一个物品！");
     }
 }

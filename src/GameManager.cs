@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
         GameObject stage = Instantiate(stagePrefab, position, Quaternion.identity);
 
         cameraController.SetTarget(position);
-        player.GetSpawners(stage.GetComponentsInChildren<Spawner>());
+        player.SetSpawners(stage.GetComponentsInChildren<Spawner>());
     }
 
     public void StageComplete()

@@ -5,7 +5,7 @@ public class Player : MonoBehaviour
     private Spawner[] spawners;
 
     /// <summary>
-    /// spawners is still null here unless GetSpawners already ran, so this usually returns without
+    /// spawners is still null here unless SetSpawners already ran, so this usually returns without
     /// effect.
     /// </summary>
     void Awake()
@@ -13,7 +13,7 @@ public class Player : MonoBehaviour
         StartSpawning();
     }
 
-    public void GetSpawners(Spawner[] newSpawners)
+    public void SetSpawners(Spawner[] newSpawners)
     {
         spawners = newSpawners;
     }

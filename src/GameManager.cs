@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
     {
         level = LevelManager.instance.currentLevel.levelID;
 
-        UIManager.instance.InitLevelPregress(stagesInLevel);
+        UIManager.instance.InitLevelProgress(stagesInLevel);
         UIManager.instance.CurrentStage = 0;
         Stars = 3;
         UIManager.instance.ShowHUD();

@@ -43,7 +43,7 @@ public class UIManager : MonoBehaviour
     /// Grows by instantiating markers and shrinks by destroying from the front. The remaining
     /// markers are then renumbered 1..stages so labels stay sequential.
     /// </summary>
-    public void InitLevelPregress(int stages)
+    public void InitLevelProgress(int stages)
     {
         if (stageUIList.Count < stages)
         {

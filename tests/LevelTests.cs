@@ -140,7 +140,7 @@ public class LevelTests : GameTest
         UIManager.instance.CurrentStage = 2;
         Assert.Contains("[1 completed] [2 completed] [3 active]", Show());
 
-        UIManager.instance.InitLevelPregress(2);
+        UIManager.instance.InitLevelProgress(2);
         UIManager.instance.CurrentStage = 0;
         Assert.Contains("[1 active] [2 inactive] ***", Show());
     }

@@ -6,10 +6,10 @@ public class Loads : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Invoke("Loads1", 2);
+        Invoke("LoadMenu", 2);
     }
 
-    public void Loads1()
+    public void LoadMenu()
     {
         SceneManager.LoadScene("Menu");
         LevelManager.instance.SaveProgress(1);

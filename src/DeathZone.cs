@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class DeathZone : MonoBehaviour
 {
-	private static int num = 0;
+	private static int lostCandies = 0;
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		num ++;
-		if (num == 5) {
-			num = 0;
+		lostCandies ++;
+		if (lostCandies == 5) {
+			lostCandies = 0;
 
 			GameManager.instance.Stars--;
 			SoundManager.instance.LostCandy ();

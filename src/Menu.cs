@@ -16,11 +16,11 @@ public class Menu : MonoBehaviour
     
     public GameObject uis;
 
-    public static int num = 0;
+    public static int timesOpened = 0;
 
     void Awake()
     {
-        if (num == 0)
+        if (timesOpened == 0)
         {
             uis.SetActive(true);
         }
@@ -28,7 +28,7 @@ public class Menu : MonoBehaviour
         {
             uis.SetActive(false);
         }
-        num++;
+        timesOpened++;
     }
 
     public void closePanel()

@@ -16,9 +16,9 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Console.SetOut(output);
-        Menu.num = 0;
+        Menu.timesOpened = 0;
         WLSDKManager.FailedNum = WLSDKManager.SucessdNum = WLSDKManager.InterAdNum = 0;
-        typeof(DeathZone).GetField("num", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+        typeof(DeathZone).GetField("lostCandies", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
         Program.Start();
     }
 
